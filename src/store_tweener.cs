@@ -1,0 +1,69 @@
+using UnityEngine;
+
+public class store_tweener : MonoBehaviour
+{
+	
+	GUITexture touch;
+	Vector2 currentPos;
+	float YY;
+	
+	public GameObject TargetObject;
+
+
+
+	void Start()
+	{
+		
+		touch=GameObject.Find("Touch_tex").GetComponent<GUITexture>();
+		touch.pixelInset=new Rect(-Screen.width/2f,-Screen.height/2.5f,Screen.width,Screen.height/1.4f);
+
+		print(TargetObject.gameObject.transform.position.y);
+		if(PopupManager.mee)
+		{
+			PopupManager.mee.hideAllPopups();
+		}
+	}
+
+	void Update()
+	{
+		if(Input.GetMouseButtonDown(0)&&touch.HitTest(Input.mousePosition))
+		{
+			currentPos=Input.mousePosition;
+		}
+
+		if(Input.GetMouseButtonUp(0))
+		{
+			print(" :: "+TargetObject.gameObject.transform.position.y);
+			if(TargetObject.gameObject.transform.position.y < -5.7f)
+			{
+				TargetObject.gameObject.transform.position=new Vector3(TargetObject.gameObject.transform.position.x,-5.7f,TargetObject.gameObject.transform.position.z);
+			}
+
+			if(TargetObject.gameObject.transform.position.y > 5.5f)
+			{
+				TargetObject.gameObject.transform.position=new Vector3(TargetObject.gameObject.transform.position.x,5.5f,TargetObject.gameObject.transform.position.z);
+			}
+		}
+		if(Input.GetMouseButton(0)&&touch.HitTest(Input.mousePosition))
+		{
+			YY=Input.mousePosition.y-currentPos.y;
+
+			if(YY > 0)
+			{
+				if(TargetObject.gameObject.transform.position.y < 6.5f)
+				{
+					TargetObject.gameObject.transform.position=new Vector3(TargetObject.gameObject.transform.position.x,TargetObject.gameObject.transform.position.y+0.25f,TargetObject.gameObject.transform.position.z);
+							}
+			}
+			
+			if(YY < 0)
+			{
+				if(TargetObject.gameObject.transform.position.y > -6.5f)
+				{
+					print(TargetObject.gameObject.transform.position.y+"  ::  "+YY);
+					TargetObject.gameObject.transform.position=new Vector3(TargetObject.gameObject.transform.position.x,TargetObject.gameObject.transform.position.y-0.25f,TargetObject.gameObject.transform.position.z);
+							}
+			}
+		}
+	}
+}
