@@ -142,6 +142,7 @@ public class MainMenu : MonoBehaviour {
 		// gathered by an earlier one.
 		setDefaults();
 		DontDestroyOnLoad(gameObject);
+		FB.Init(SetInit, OnHideUnity);
 	}
 
 	void setDefaults()
@@ -163,6 +164,21 @@ public class MainMenu : MonoBehaviour {
 	{
 		Util.Log("SetInit");
 		enabled = true;
+		if (FB.IsLoggedIn) {
+			FB.API(meQueryString, MeCallback);
+			RefreshRequests();
+		}
+	}
+
+	void MeCallback(FBResult result)
+	{
+		Dictionary<string, object> me = result.Json;
+		profile = new Dictionary<string, string>();
+		profile["id"] = (string)me["id"];
+		profile["first_name"] = (string)me["first_name"];
+		GameStateManager.Username = profile["first_name"];
+		friends = (List<object>)((Dictionary<string, object>)me["friends"])["data"];
+		invitableFriends = (List<object>)((Dictionary<string, object>)me["invitable_friends"])["data"];
 	}
 
 	/// <summary>
@@ -267,6 +283,28 @@ public class MainMenu : MonoBehaviour {
 
 	public void RefreshRequests()
 	{
+		FB.API("/me/apprequests", RequestsCallback);
+	}
+
+	/// <summary>
+	/// Keeps the raw answer in recentFBRequestsResult and makes one RequestData per request; its data
+	/// field says what the sender asks for or gives.
+	/// </summary>
+	void RequestsCallback(FBResult result)
+	{
+		recentFBRequestsResult = result.Text;
+		requestsDetails = new List<RequestData>();
+		foreach (object entry in (List<object>)result.Json["data"]) {
+			Dictionary<string, object> request = (Dictionary<string, object>)entry;
+			Dictionary<string, object> sender = (Dictionary<string, object>)request["from"];
+			RequestData requestData = new RequestData();
+			requestData.RequestID = (string)request["id"];
+			requestData.SenderID = (string)sender["id"];
+			requestData.SenderName = (string)sender["name"];
+			requestData.AskingFor = (string)request["data"];
+			requestsDetails.Add(requestData);
+		}
+		updateFBMessagesText();
 	}
 
 	/// <summary>

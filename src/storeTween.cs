@@ -90,6 +90,7 @@ static Dictionary<string,int> fu;
 	
 
 		if (Input.GetMouseButtonDown(0)) {
+			firstPressPos = Input.mousePosition;
 			ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 
 			Ray clickRay = Camera.main.ScreenPointToRay (Input.mousePosition);
@@ -103,6 +104,7 @@ static Dictionary<string,int> fu;
 				if(hit.transform.name=="Share")
 				{
 					print("isclicked on FB.............");
+					postOnFacebook();
 
 					Invoke("giveCoins",2);
 				}
@@ -134,6 +136,8 @@ static Dictionary<string,int> fu;
 
 		if (Input.GetMouseButtonUp(0)) 
 		{
+			secondPressPos = Input.mousePosition;
+			currentSwipe = (secondPressPos - firstPressPos).normalized;
 			if(currentSwipe.y > 0 && currentSwipe.x > -0.5f && currentSwipe.x < 0.5f)
 			{
 				if(index<4)
@@ -275,9 +279,6 @@ void dialogCompletedWithUrlEvent( string url)
 
 public static void postOnFacebook()
 {
-
-
-
-	
+	FB.Feed(MainMenu.GAME_URL, MainMenu.GAME_NAME, MainMenu.GAME_CAPTION, MainMenu.GAME_ICON_URL);
 }
 }

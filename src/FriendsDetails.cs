@@ -1,0 +1,5 @@
+public class FriendsDetails {
+	public string ID;
+	public string FirstName;
+	public string ImageURL;
+}

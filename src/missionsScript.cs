@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class missionsScript : MonoBehaviour {
+	public static bool missionsEnabled;
+}
