@@ -6,6 +6,7 @@
 // from a running one of the same kind on its object, value tweens aside.
 using System;
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
@@ -87,8 +88,8 @@ public class iTween : MonoBehaviour
 	void Begin()
 	{
 		running = true;
-		foreach (iTween other in FindObjectsOfType<iTween>(true)) {
-			if (other != this && other.gameObject == gameObject && other.kind == kind && other.running && kind != "value") {
+		foreach (iTween other in gameObject.components.OfType<iTween>().ToArray()) {
+			if (other != this && other.kind == kind && other.running && kind != "value") {
 				Destroy(other);
 			}
 		}
