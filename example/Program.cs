@@ -102,13 +102,14 @@ public static class Scenes
 		GameObject ads = new GameObject("Ads");
 		ads.AddComponent<GoogleMobileAdsDemoScript>();
 		new GameObject("LoadAndLOad").AddComponent<LoadAndLOad>().Tfuu = ads;
-		GameObject messages = Make("FBMessageButton");
+		// The Facebook layer's button and friends popup are kept with its MainMenu.
+		MainMenu main = new GameObject("MainMenu").AddComponent<MainMenu>();
+		GameObject messages = Child(main.gameObject, "FBMessageButton");
 		messages.AddComponent<Text>();
 		messages.AddComponent<FBMessageButton>();
-		MainMenu main = new GameObject("MainMenu").AddComponent<MainMenu>();
 		main.LifeObjectID = "key";
 		main.DummyTex = new Texture2D("DummyTex");
-		main.FriendsListPopup = Make("FriendsListPopup");
+		main.FriendsListPopup = Child(main.gameObject, "FriendsListPopup");
 		main.ScrollAreas = new[] { Child(main.FriendsListPopup, "InviteArea"), Child(main.FriendsListPopup, "AskArea") };
 		EngineLoop.buildingAssets = true;
 		main.FriendPrefab = Make("FriendRow");

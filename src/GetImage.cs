@@ -41,9 +41,10 @@ public class GetImage : MonoBehaviour {
 
 	public IEnumerator LoadPictureEnumerator()
 	{
-		WWW www = new WWW(ImageURL);
-		yield return www;
-		GetComponent<Renderer>().material.mainTexture = www.texture;
-		MainMenu.friendImages[ID] = www.texture;
+		using (WWW www = new WWW(ImageURL)) {
+			yield return www;
+			GetComponent<Renderer>().material.mainTexture = www.texture;
+			MainMenu.friendImages[ID] = www.texture;
+		}
 	}
 }

@@ -138,8 +138,12 @@ public class MainMenu : MonoBehaviour {
 	void Awake()
 	{
 		Util.Log("Awake");
-		// setDefaults reallocates the static lists, so every MainMenu that wakes clears the data
-		// gathered by an earlier one.
+		// A MainMenu that wakes while another is kept leaves, so the kept one's data stays.
+		if (_instance && _instance != this) {
+			Destroy(gameObject);
+			return;
+		}
+		_instance = this;
 		setDefaults();
 		DontDestroyOnLoad(gameObject);
 		FB.Init(SetInit, OnHideUnity);
@@ -554,9 +558,10 @@ public class MainMenu : MonoBehaviour {
 	IEnumerator LoadPictureEnumerator(string url, LoadPictureCallback callback)
 	{
 		// Runs on this component, and the callback fires only after the download finishes.
-		WWW www = new WWW(url);
-		yield return www;
-		callback(www.texture);
+		using (WWW www = new WWW(url)) {
+			yield return www;
+			callback(www.texture);
+		}
 	}
 
 	void LoadPictureURL(string url, LoadPictureCallback callback)

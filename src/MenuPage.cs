@@ -56,6 +56,7 @@ public class MenuPage : MonoBehaviour {
 		iTween.FadeTo (settingsPatch.gameObject, iTween.Hash ("a", 0, "time", 0, "delay", 0, "easetype", "easeincubic"));
 		iTween.FadeTo (SettingsPop.gameObject, iTween.Hash ("alpha", 0, "time", 0, "delay", 0));
 		settingsPatch.SetActive (false);
+		showSettings = false;
 		iTween.FadeTo(audioBtn.gameObject, iTween.Hash("alpha", 0, "time",0 ,"delay",0));
 		iTween.FadeTo(MgBtn.gameObject, iTween.Hash("alpha", 0, "time",0 ,"delay",0));
 
@@ -129,8 +130,6 @@ public class MenuPage : MonoBehaviour {
 				if(hit.transform.name == "Settings")
 				{
 					SoundManager.Instance.PlayAudioClip(BtnSound,0.6f);
-					// showSettings is static, so the open or closed state persists across menu
-					// loads.
 					if(!showSettings)
 					{
 						show(true);

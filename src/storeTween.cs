@@ -99,7 +99,11 @@ static Dictionary<string,int> fu;
 				if(hit.transform.name=="Recommend")
 				{
 					print("isclicked on google............");
-					PlayerPrefs.SetInt(GameEnums.Coins,PlayerPrefs.GetInt(GameEnums.Coins)+2000);
+					if(PlayerPrefs.GetInt("RecommendDone")==0)
+					{
+						PlayerPrefs.SetInt("RecommendDone",1);
+						PlayerPrefs.SetInt(GameEnums.Coins,PlayerPrefs.GetInt(GameEnums.Coins)+2000);
+					}
 				}
 				if(hit.transform.name=="Share")
 				{

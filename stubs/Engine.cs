@@ -593,13 +593,17 @@ namespace UnityEngine
 	/// <summary>
 	/// Fetches nothing: its texture is a Texture2D named after the URL.
 	/// </summary>
-	public class WWW
+	public class WWW : IDisposable
 	{
 		public readonly Texture2D texture;
 
 		public WWW(string url)
 		{
 			texture = new Texture2D(url);
+		}
+
+		public void Dispose()
+		{
 		}
 	}
 

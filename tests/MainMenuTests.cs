@@ -73,6 +73,11 @@ public class MainMenuTests
 		Assert.Equal(6, Helpers.Rows("InviteArea").Length);
 		Assert.Empty(MainMenu.InvitionIds);
 		Assert.Equal(raised + 2, popups);
+		Application.LoadLevel(Scenes.Store);
+		Application.LoadLevel(Scenes.Menu);
+		Assert.Single(Object.FindObjectsOfType<MainMenu>());
+		Assert.Equal(3, MainMenu.PlayingFriends.Count);
+		Assert.Equal(6, Helpers.Rows("InviteArea").Length);
 		Helpers.Start(Scenes.Menu, loggedIn: true);
 		MainMenu.IsInstantiatedFriendsListPopup = false;
 		MainMenu.Instance.OpenPopup(true);
@@ -91,7 +96,7 @@ public class MainMenuTests
 		EngineLoop.Run(1.1f);
 		Assert.Empty(Helpers.Rows("InviteArea"));
 		Environment.SetEnvironmentVariable("FB_GRAPH", Helpers.Graph);
-		new GameObject().AddComponent<MainMenu>();
+		typeof(MainMenu).GetMethod("SetInit", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(MainMenu.Instance, null);
 		EngineLoop.Run(1.1f);
 		Assert.Equal(6, Helpers.Rows("InviteArea").Length);
 		Assert.False(MainMenu.OpenPopupOnLoggedIn);

@@ -26,24 +26,24 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void RecommendPaysEveryClickShareAndInviteOnlyOnce()
+	public void RecommendShareAndInvitePayOnlyOnce()
 	{
 		Helpers.Start(Scenes.Store);
 		Scenes.Click("Recommend");
 		Scenes.Click("Recommend");
-		Assert.Equal(4000, Coins);
+		Assert.Equal(2000, Coins);
 		string post = Helpers.Output(() => Scenes.Click("Share"));
 		Assert.Contains("FB.Feed " + MainMenu.GAME_NAME + ": " + MainMenu.GAME_CAPTION + " " + MainMenu.GAME_URL + " " + MainMenu.GAME_ICON_URL, post);
-		Assert.Equal(4000, Coins);
+		Assert.Equal(2000, Coins);
 		EngineLoop.Run(2);
-		Assert.Equal(6000, Coins);
+		Assert.Equal(4000, Coins);
 		Scenes.Click("Share");
 		Scenes.Click("invite");
 		EngineLoop.Run(2);
-		Assert.Equal(11000, Coins);
+		Assert.Equal(9000, Coins);
 		Scenes.Click("invite");
 		EngineLoop.Run(2);
-		Assert.Equal(11000, Coins);
+		Assert.Equal(9000, Coins);
 	}
 
 	[Fact]
