@@ -93,8 +93,7 @@ static Dictionary<string,int> fu;
 			firstPressPos = Input.mousePosition;
 			ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 
-			Ray clickRay = Camera.main.ScreenPointToRay (Input.mousePosition);
-			if (Physics.Raycast (clickRay, out hit)) 
+			if (Physics.Raycast (ray, out hit)) 
 			{
 				if(hit.transform.name=="Recommend")
 				{
