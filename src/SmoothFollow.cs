@@ -27,8 +27,6 @@ public class SmoothFollow : MonoBehaviour
 		if (!smoothRotation) SmoothLookAt ();
 		Vector3 position = transform.position;
 		position.y = 8f;
-		transform.position = position;
-		position = transform.position;
 		position.z += 0.5f;
 		transform.position = position;
 	}
